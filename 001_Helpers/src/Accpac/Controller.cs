@@ -252,7 +252,7 @@ namespace Accpac
                 if (this.Session != null && this.Session.IsOpened && this.Session.Errors.Count > 0)
                 {
                     object missing = Type.Missing;
-                    Session.Errors.Put(ex.Message, tagErrorPriority.ERRLVL_MESSAGE, ref missing, "", "", "", -1);
+                    Session.Errors.Put(ex.Message, tagErrorPriority.ERRPRI_MESSAGE, ref missing, "", "", "", -1);
                     ErrorsShow();
                 }
                 else

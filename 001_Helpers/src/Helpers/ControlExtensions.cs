@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
-using DevExpress.XtraEditors.DXErrorProvider;
 using System.Drawing;
 
 namespace Helpers

@@ -1,5 +1,4 @@
 using Accpac;
-using Accpac.Advantage;
 using Accpac.Payroll;
 using Fast_Timecard_Entry.Model;
 using System;
@@ -12,7 +11,7 @@ namespace Helpers
 {
     internal class General
     {
-        public static Controller Accpac { get; set; } = null;
+        public static Accpac.Controller Accpac { get; set; } = null;
         public static PayrollInfo PayrollInfo;
         //---------------------------------------------------------------
         public static void ReportErrors(Exception ex)

@@ -1,4 +1,3 @@
-using Accpac.Advantage;
 using ActivationCodeLibrary;
 using System;
 using System.ComponentModel;

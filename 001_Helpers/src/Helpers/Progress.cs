@@ -73,7 +73,7 @@ namespace Helpers
             _CustomFileName = BaseFileName;
             log.BaseFileName = BaseFileName;
         }
-        public static void Show(Form Parent, string Title, string Message, bool WriteToLog = true, TraceEventType LogType = TraceEventType.Information, string WindowCaption = "", bool DoEvents = true)
+        public static void Show(Form Parent, string Title, string Message = "", bool WriteToLog = true, TraceEventType LogType = TraceEventType.Information, string WindowCaption = "", bool DoEvents = true, bool canCancel = false)
         {
             Progress.Parent = Parent;
             // The parent stays disabled until Hide runs, even in unattended mode where no window
@@ -152,14 +152,14 @@ namespace Helpers
             // string.
             log.WriteLine(DateTime.Now.ToString() + ": " + Message, LogType.ToString());
         }
-        public static DialogResult UIMessage(string Message, MessageBoxButtons Buttons = MessageBoxButtons.OK, MessageBoxIcon Icon = MessageBoxIcon.Information, bool WriteToLog = true, TraceEventType LogType = TraceEventType.Information)
+        public static DialogResult UIMessage(string Message, MessageBoxButtons Buttons = MessageBoxButtons.OK, MessageBoxIcon Icon = MessageBoxIcon.Information, bool WriteToLog = true, TraceEventType trace_type = TraceEventType.Information)
         {
             DialogResult dr = DialogResult.OK;
             // Unattended runs return OK without asking, so any caller that branches on the answer
             // takes its OK path.
             if (!Progress.Unattended)
                 dr = MessageBox.Show(Message, Assembly.GetExecutingAssembly().GetName().Name, Buttons, Icon);
-            if (WriteToLog) Progress.LogMessage(Message, LogType);
+            if (WriteToLog) Progress.LogMessage(Message, trace_type);
             return dr;
         }
         public static void UpdateStatusForAsync(object sender, ProgressUpdateStatusDataModel e)

@@ -1,7 +1,6 @@
 using Accpac;
 using Accpac.Payroll;
 using Accpac.Payroll.Timecard;
-using Auto_Apply_AR_Receipts;
 using Fast_Timecard_Entry.Configuration;
 using Fast_Timecard_Entry.Forms;
 using Fast_Timecard_Entry.Model;

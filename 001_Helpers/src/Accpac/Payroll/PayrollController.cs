@@ -31,7 +31,7 @@ namespace Accpac.Payroll
                 // Any selector other than UP is treated as Canadian.
                 pinfo = new PayrollInfo()
                 {
-                    PayrollType = view.Fields.Item("SELECTOR").Value == "UP" ? PayrollTypeEnum.US : PayrollTypeEnum.CA,
+                    PayrollType = view.Fields.Item("SELECTOR").Value == "UP" ? PayrollTypeEnum.US : PayrollTypeEnum.Canada,
                     Version = view.Fields.Item("PGMVER").Value
                 };
             }

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Fast_Timecard_Entry.Helpers.General.Accpac;
 using Fast_Timecard_Entry.Model;
 
 namespace Fast_Timecard_Entry.Configuration
@@ -71,7 +70,7 @@ namespace Fast_Timecard_Entry.Configuration
         {
             return Path.Combine(
                 Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
-                Session.CompanyID + " - AutoGenerationTemplates.xml"
+                Helpers.General.Accpac.Session.CompanyID + " - AutoGenerationTemplates.xml"
             );
         }
     }
