@@ -244,6 +244,70 @@ namespace Accpac.Payroll.Timecard
 
             return (retval);
         }
+
+        /// <summary>
+        /// Save a timecard - The header is found by its key and updated, or inserted when it is not
+        /// there; its lines are updated by line number, and new lines get the next free one
+        /// </summary>
+        public void UpsertTimecard(Model.TimecardHeader timecard)
+        {
+            this.progress.Report(new ProgressUpdateStatusDataModel()
+            {
+                Message = $"Saving timecard for employee '{timecard.EmployeeNo}', Timecard No '{timecard.TimecardNo}', Reusable={timecard.ReuseTimecard}, Period End={timecard.PeriodEndDate}",
+                WriteToLog = false
+            });
+
+            viewHeader.Init();
+            fldsHeader["EMPLOYEE"].Value = timecard.EmployeeNo;
+            fldsHeader["TIMECARD"].Value = timecard.TimecardNo;
+            fldsHeader["REUSECARD"].Value = timecard.ReuseTimecard == true ? 1 : 0;
+            fldsHeader["PEREND"].Value = accpac.DateToAccpacDate(timecard.PeriodEndDate);
+            bool headerExists = viewHeader.Read();
+
+            fldsHeader["TCARDDESC"].Value = timecard.Description ?? "";
+            fldsHeader["TIMESLATE"].Value = timecard.TimesLate ?? 0;
+            // A timecard is active unless the model says otherwise
+            fldsHeader["ACTIVE"].Value = (timecard.Active ?? true) ? 1 : 0;
+            fldsHeader["SEPARATECK"].Value = timecard.PrintSeparateCheck == true ? 1 : 0;
+            fldsHeader["OTOVERRIDE"].Value = timecard.OvertimeOverride == true ? 1 : 0;
+            if (headerExists) viewHeader.Update();
+            else viewHeader.Insert();
+
+            // Line numbers the header already holds
+            var lineNums = new List<int>();
+            viewDetails.Browse("", true);
+            while (viewDetails.Fetch())
+                lineNums.Add(fldsDetails["LINENUM"].Value);
+
+            foreach (var detail in timecard.Details)
+            {
+                bool lineExists = lineNums.Contains(detail.LineNum);
+                if (!lineExists)
+                {
+                    detail.LineNum = lineNums.Count == 0 ? 1 : lineNums.Max() + 1;
+                    lineNums.Add(detail.LineNum);
+                }
+
+                viewDetails.Init();
+                fldsDetails["LINENUM"].Value = detail.LineNum;
+                if (lineExists) viewDetails.Read();
+
+                fldsDetails["EARNDED"].Value = detail.EarnDed ?? "";
+                fldsDetails["EARDEDDATE"].Value = accpac.DateToAccpacDate(detail.Date);
+                fldsDetails["STARTTIME"].Value = detail.StartTime ?? 0;
+                fldsDetails["STOPTIME"].Value = detail.StopTime ?? 0;
+                fldsDetails["HOURS"].Value = detail.Hours ?? 0m;
+                fldsDetails["RATE"].Value = detail.RateAmtPct ?? 0m;
+                fldsDetails["DISTCODE"].Value = detail.DistCode ?? "";
+                fldsDetails["EXPACCT"].Value = detail.RegularExpenseAccount ?? "";
+                fldsDetails["OTSCHED"].Value = detail.OvertimeSchedule ?? "";
+                fldsDetails["SHIFTSCHED"].Value = detail.ShiftSchedule ?? "";
+                fldsDetails["DAYS"].Value = detail.DaysWorked ?? 0;
+                fldsDetails["WORKCODE"].Value = detail.WorkClassificationCode ?? "";
+                if (lineExists) viewDetails.Update();
+                else viewDetails.Insert();
+            }
+        }
         #endregion
 
         /// <summary>
