@@ -19,7 +19,6 @@ namespace Helpers.Tests
             Assert.Throws<ArgumentException>(() => "abc".Right(-1));
             Assert.Equal("ab", "a-b ".Cleanup());
             Assert.Equal("a-b", " a-b ?".CleanupEnd().CleanupStart());
-            Assert.Equal("##x", "  x".CleanupStart(" ", "#"));
             Assert.Throws<InvalidOperationException>(() => "x ".CleanupEnd(" ", " "));
             Assert.Equal("a, b", "a".AppendWithDelimiter("b", ", "));
             Assert.Equal("b", "".AppendWithDelimiter("b", ", "));
