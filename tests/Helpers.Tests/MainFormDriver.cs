@@ -2,7 +2,6 @@ using Fast_Timecard_Entry.Configuration;
 using Main;
 using Model;
 using System;
-using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -34,8 +33,8 @@ namespace Helpers.Tests
     sealed class MainFormDriver : IDisposable
     {
         const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-        readonly UiContext context = new UiContext();
         readonly SynchronizationContext previous = SynchronizationContext.Current;
+        readonly UiContext context;
 
         public MainForm Form { get; } = new MainForm();
         public DataGridView Grid => (DataGridView)typeof(MainForm).GetField("dgv", Private).GetValue(Form);
@@ -57,11 +56,11 @@ namespace Helpers.Tests
         {
             DeleteWrittenFiles();
             TestCompany.Open();
+            // Controls would otherwise put the toolkit's context in place of the driver's, and
+            // that one runs continuations on the thread that first made it, maybe another test's.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             var d = new MainFormDriver();
             SynchronizationContext.SetSynchronizationContext(d.context);
-            // Load would sign on anew and stop at the licence check.
-            d.Form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), d.Form, "frmMain_Load");
-            d.Form.Show();
 
             AppConfig.Config = AppConfig.LoadAppConfig();
             AppConfig.Config.EarningCodes = General.earndeds.ToList();
@@ -69,6 +68,14 @@ namespace Helpers.Tests
                 typeof(MainForm).GetProperty("Employees", Private).SetValue(d.Form, d.Wait(processing.LoadActiveEmployeesAsync(General.earndeds)));
             d.Call("InitGrid");
             return d;
+        }
+
+        MainFormDriver()
+        {
+            // Load would sign on anew and stop at the licence check.
+            Form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), Form, "frmMain_Load");
+            Form.Show();
+            context = new UiContext(Form);
         }
 
         public void Click(string handler, Action<Form> answerDialog = null)
@@ -119,6 +126,7 @@ namespace Helpers.Tests
             Form.Dispose();
             General.Accpac.Dispose();
             SynchronizationContext.SetSynchronizationContext(previous);
+            WindowsFormsSynchronizationContext.AutoInstall = true;
             DeleteWrittenFiles();
         }
 
@@ -140,7 +148,6 @@ namespace Helpers.Tests
             while (!done())
             {
                 if (watch.Elapsed.TotalSeconds > 30) throw new TimeoutException(what + " did not finish.");
-                context.RunPosted();
                 Application.DoEvents();
                 Thread.Sleep(1);
             }
@@ -158,23 +165,21 @@ namespace Helpers.Tests
         }
 
         /// <summary>
-        /// Runs the continuations of the handlers' awaits on the test's thread, and counts the
-        /// async void handlers still running.
+        /// Runs the continuations of the handlers' awaits on the form's thread, in whichever
+        /// message loop runs there (a dialog's too), and counts the async void handlers still
+        /// running.
         /// </summary>
         sealed class UiContext : SynchronizationContext
         {
-            readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
+            readonly Control control;
             public int Pending;
 
-            public override void Post(SendOrPostCallback d, object state) => posted.Enqueue(() => d(state));
+            public UiContext(Control control) { this.control = control; }
+
+            public override void Post(SendOrPostCallback d, object state) => control.BeginInvoke(d, new object[] { state });
             public override void OperationStarted() => Interlocked.Increment(ref Pending);
             public override void OperationCompleted() => Interlocked.Decrement(ref Pending);
             public override SynchronizationContext CreateCopy() => this;
-
-            public void RunPosted()
-            {
-                while (posted.TryDequeue(out var work)) work();
-            }
         }
     }
 }

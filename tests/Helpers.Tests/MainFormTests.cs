@@ -36,7 +36,7 @@ namespace Helpers.Tests
                 Assert.DoesNotContain(d.Timecards, t => t.Modified);
             }
         }
-    
+
         [Fact]
         public void AnEditIsStoredTotalledAndSaved()
         {
@@ -65,7 +65,7 @@ namespace Helpers.Tests
                 d.Click("cmdSave_Click");
                 Assert.DoesNotContain(d.Timecards, t => t.Modified);
                 d.Click("cmdLoad_Click");
-                                Assert.Equal(new object[] { 20m, 12.35m }, Row(d.Grid, 2, "REG", "BONUS"));
+                Assert.Equal(new object[] { 20m, 12.35m }, Row(d.Grid, 2, "REG", "BONUS"));
             }
         }
 

@@ -30,12 +30,12 @@ namespace Helpers.Tests
                     var second = Application.OpenForms.Cast<Form>().Last();
                     if (second == dialog) return;
                     timer.Stop();
-                    // The dialogs' awaits continue only when the driver runs its posted work.
                     try { answer(second); }
                     catch (Exception ex) { failure = ExceptionDispatchInfo.Capture(ex); second.DialogResult = DialogResult.Abort; }
                 };
                 timer.Start();
                 MainFormDriver.Press(dialog, button);
+                Assert.False(timer.Enabled, button + " opened no dialog.");
             }
             failure?.Throw();
         }
@@ -66,12 +66,22 @@ namespace Helpers.Tests
                         Assert.Equal(new[] { "EMPTY", "OFFICE" }, lists.Items.Cast<EmployeeSelectionModel>().Select(s => s.Code).OrderBy(c => c));
                         lists.SelectedIndex = lists.FindStringExact("OFFICE");
                         Find<TextBox>(e, "txtTimecardNo").Text = "GEN";
-                        ((BindingSource)Find<DataGridView>(e, "dgv").DataSource).Add(new AutoGenerationEarnDed { Code = "REG", Value = 8m });
+                        var lines = Find<DataGridView>(e, "dgv");
+                        lines.CurrentCell = lines.Rows[0].Cells[0];
+                        lines.BeginEdit(true);
+                        ((ComboBox)lines.EditingControl).SelectedIndex = 0;
+                        lines.EndEdit();
+                        lines.CurrentCell = lines.Rows[0].Cells[1];
+                        lines.BeginEdit(true);
+                        lines.EditingControl.Text = "8";
+                        lines.EndEdit();
                         MainFormDriver.Press(e, "cmdOK");
                     });
                     PressAndAnswer(f, "cmdEdit", e =>
                     {
-                        Find<TextBox>(e, "txtDescription").Text = "Changed";
+                        var description = Find<TextBox>(e, "txtDescription");
+                        Assert.Equal("Office", description.Text);
+                        description.Text = "Changed";
                         MainFormDriver.Press(e, "cmdCancel");
                     });
                     MainFormDriver.Press(f, "cmdClose");
@@ -126,8 +136,7 @@ namespace Helpers.Tests
                 AutoGenerationTemplates.Save();
                 var date = new DateTime(2026, 12, 31);
 
-                // E001's PERIOD card of that date is on screen; the others are made.
-                d.Click("cmdLoad_Click");
+                // E001's PERIOD card of that date is read from the company; the others are made.
                 d.Click("GenerateFromTemplatesButton_Click", f => Generate(f, date, "A", "B"));
 
                 tc.OpenViews();

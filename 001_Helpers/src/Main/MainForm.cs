@@ -925,6 +925,7 @@ namespace Main
                                 // A timecard found in Sage is loaded only when it is not already
                                 // in memory.
                                 timecard = tc.LoadOneTimecard(employeeCode, template.TimecardNo, false, timecardDate);
+                                if (timecard != null) Timecards.Add(timecard);
                             }
 
                             // If the timecard doesn't exist, create a new one

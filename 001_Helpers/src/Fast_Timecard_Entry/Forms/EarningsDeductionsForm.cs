@@ -39,9 +39,17 @@ namespace Fast_Timecard_Entry.Forms
 
         private void EarningsDeductionsForm_Load(object sender, EventArgs e)
         {
-            // The list follows EarnDeds, so an item's index is its code's index there.
-            foreach (var earnded in EarnDeds)
-                clbEarnDeds.Items.Add(earnded.Code + " - " + earnded.Description, Config.EarningCodes.Any(ec => ec.Code == earnded.Code));
+            try
+            {
+                // The list follows EarnDeds, so an item's index is its code's index there.
+                foreach (var earnded in EarnDeds)
+                    clbEarnDeds.Items.Add(earnded.Code + " - " + earnded.Description, Config.EarningCodes.Any(ec => ec.Code == earnded.Code));
+            }
+            catch (Exception ex)
+            {
+                General.ReportErrors(ex);
+                Close();
+            }
         }
 
         private void cmdOK_Click(object sender, EventArgs e)

@@ -3,6 +3,7 @@ using Helpers;
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Fast_Timecard_Entry.Forms
@@ -54,13 +55,15 @@ namespace Fast_Timecard_Entry.Forms
                 txtEmployeeTo.Bind(Template, "EmployeeCodeTo");
                 cboSelectionList.DataSource = General.EmployeeSelections;
                 cboSelectionList.DisplayMember = "Code";
+                // Unselected first, so that choosing the first list changes the text.
+                cboSelectionList.SelectedIndex = -1;
                 cboSelectionList.Bind(Template, "EmployeeSelectionListCode");
                 txtTimecardNo.Bind(Template, "TimecardNo");
                 txtTimecardDescription.Bind(Template, "TimecardDescription");
-                colCode.DataSource = General.earndeds;
-                colCode.ValueMember = "Code";
-                colCode.DisplayMember = "Code";
-                dgv.Bind(Template.Details);
+                // The lines are not bound: Mono's grid fails on rows the user adds to a bound list.
+                colCode.Items.AddRange(General.earndeds.Select(ed => (object)ed.Code).ToArray());
+                foreach (var detail in Template.Details)
+                    dgv.Rows.Add(detail.Code, detail.Value);
             }
             catch (Exception ex)
             {
@@ -76,6 +79,8 @@ namespace Fast_Timecard_Entry.Forms
         private void cmdOK_Click(object sender, EventArgs e)
         {
             dgv.EndEdit();
+            Template.Details = dgv.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow && r.Cells[0].Value != null)
+                .Select(r => new AutoGenerationEarnDed { Code = (string)r.Cells[0].Value, Value = Convert.ToDecimal(r.Cells[1].Value) }).ToList();
             DialogResult = DialogResult.OK;
             Close();
         }
@@ -139,10 +144,9 @@ namespace Fast_Timecard_Entry.Forms
             //
             // dgv
             //
-            colCode.DataPropertyName            = "Code";
             colCode.HeaderText                  = "Earning/Deduction";
             colCode.Width                       = 150;
-            colValue.DataPropertyName           = "Value";
+            colValue.ValueType                  = typeof(decimal);
             colValue.HeaderText                 = "Value";
             colValue.Width                      = 100;
             colValue.DefaultCellStyle           = new DataGridViewCellStyle { Alignment = DataGridViewContentAlignment.MiddleRight, Format = "#,##0.00" };
