@@ -80,17 +80,42 @@ namespace Helpers.Tests
 
         public void Click(string handler, Action<Form> answerDialog = null)
         {
+            Answer(f => f.Modal && f.Visible, answerDialog, timer =>
+            {
+                Call(handler, Form, EventArgs.Empty);
+                Pump(() => context.Pending == 0 && !timer.Enabled, handler);
+            });
+        }
+
+        /// <summary>
+        /// Presses a button of an open dialog and answers the dialog that it opens.
+        /// </summary>
+        public static void PressAndAnswer(Form dialog, string button, Action<Form> answer)
+        {
+            Answer(f => f != dialog && f.Modal && f.Visible, answer, timer =>
+            {
+                Press(dialog, button);
+                if (timer.Enabled) throw new InvalidOperationException(button + " opened no dialog.");
+            });
+        }
+
+        /// <summary>
+        /// While run goes on, a timer hands the first open form that isDialog picks to answer,
+        /// which must close it; a failure closes it and is rethrown.
+        /// </summary>
+        static void Answer(Func<Form, bool> isDialog, Action<Form> answer, Action<System.Windows.Forms.Timer> run)
+        {
             ExceptionDispatchInfo failure = null;
             using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                    var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(isDialog);
                     if (dialog == null) return;
                     timer.Stop();
                     try
                     {
-                        answerDialog(dialog);
+                        answer(dialog);
                         if (dialog.DialogResult == DialogResult.None) throw new InvalidOperationException(dialog.Text + " was left open.");
                     }
                     catch (Exception ex)
@@ -99,9 +124,8 @@ namespace Helpers.Tests
                         dialog.DialogResult = DialogResult.Abort;
                     }
                 };
-                timer.Enabled = answerDialog != null;
-                Call(handler, Form, EventArgs.Empty);
-                Pump(() => context.Pending == 0 && !timer.Enabled, handler);
+                timer.Enabled = answer != null;
+                run(timer);
             }
             failure?.Throw();
         }

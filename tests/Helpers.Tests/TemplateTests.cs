@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -16,29 +15,6 @@ namespace Helpers.Tests
     public class TemplateTests : IDisposable
     {
         static T Find<T>(Form dialog, string name) where T : Control => MainFormDriver.Find<T>(dialog, name);
-
-        /// <summary>
-        /// Presses a button that opens a second dialog, which answer closes.
-        /// </summary>
-        static void PressAndAnswer(Form dialog, string button, Action<Form> answer)
-        {
-            ExceptionDispatchInfo failure = null;
-            using (var timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    var second = Application.OpenForms.Cast<Form>().Last();
-                    if (second == dialog) return;
-                    timer.Stop();
-                    try { answer(second); }
-                    catch (Exception ex) { failure = ExceptionDispatchInfo.Capture(ex); second.DialogResult = DialogResult.Abort; }
-                };
-                timer.Start();
-                MainFormDriver.Press(dialog, button);
-                Assert.False(timer.Enabled, button + " opened no dialog.");
-            }
-            failure?.Throw();
-        }
 
         public void Dispose()
         {
@@ -55,7 +31,7 @@ namespace Helpers.Tests
                 {
                     // The list loads the company's selection lists as it opens.
                     for (int i = 0; i < 3000 && General.EmployeeSelections.Count == 0; i++) Application.DoEvents();
-                    PressAndAnswer(f, "cmdAdd", e =>
+                    MainFormDriver.PressAndAnswer(f, "cmdAdd", e =>
                     {
                         Find<TextBox>(e, "txtCode").Text = "OFF";
                         Find<TextBox>(e, "txtDescription").Text = "Office";
@@ -77,7 +53,7 @@ namespace Helpers.Tests
                         lines.EndEdit();
                         MainFormDriver.Press(e, "cmdOK");
                     });
-                    PressAndAnswer(f, "cmdEdit", e =>
+                    MainFormDriver.PressAndAnswer(f, "cmdEdit", e =>
                     {
                         var description = Find<TextBox>(e, "txtDescription");
                         Assert.Equal("Office", description.Text);
