@@ -78,8 +78,8 @@ namespace Helpers.Tests
 
                 var selections = (await processing.LoadEmployeeSelectionsAsync()).OrderBy(s => s.Code).ToList();
                 Assert.Equal(new[] { "EMPTY Empty list", "OFFICE Office staff" }, selections.Select(s => s.Code + " " + s.Description));
-                // The empty list's single left-join row adds a blank code
-                Assert.Equal(new[] { "" }, selections[0].EmployeeCodes);
+                // The empty list's single left-join row adds no member.
+                Assert.Empty(selections[0].EmployeeCodes);
                 Assert.Equal(new[] { "E001", "E002" }, selections[1].EmployeeCodes.OrderBy(c => c));
             }
         }
@@ -146,6 +146,8 @@ namespace Helpers.Tests
                     Assert.Null(tc.LoadOneTimecard("E002", "DROPPED", true, DateTime.Today));
                 }
             }
+            // A controller whose session never opened has nothing to roll back.
+            new Accpac.Controller().Dispose();
         }
     }
 }

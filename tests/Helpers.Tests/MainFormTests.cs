@@ -146,6 +146,14 @@ namespace Helpers.Tests
         {
             using (var d = MainFormDriver.Start())
             {
+                // Asked about the unsaved changes, the user keeps them.
+                d.Click("cmdLoad_Click");
+                d.Type(2, "REG", "20");
+                Progress.Unattended = false;
+                d.Click("mnuSettingsSettings_Click", f => f.DialogResult = DialogResult.No);
+                Progress.Unattended = true;
+                Assert.Equal(5, d.Grid.Rows.Count);
+
                 d.Click("mnuSettingsSettings_Click", f =>
                 {
                     var list = MainFormDriver.Find<CheckedListBox>(f, "clbEarnDeds");

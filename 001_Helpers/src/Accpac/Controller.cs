@@ -54,13 +54,14 @@ namespace Accpac
         public void Dispose()
         {
             // All views are closed first, then the transaction is rolled back, then the session is
-            // closed. Anything not committed before Dispose is rolled back.
+            // closed. Anything not committed before Dispose is rolled back; a session that never
+            // opened has no transaction to roll back.
             while (OpenViews.Count > 0)
             {
                 AccpacView v = this.OpenViews.First();
                 CloseView(v);
             }
-            TransactionRollback();
+            if (Session != null && Session.IsOpened) TransactionRollback();
             AccpacSessionClose();
         }
 

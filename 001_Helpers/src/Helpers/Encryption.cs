@@ -22,11 +22,14 @@ namespace Helpers
             byte[] plaintextBytes   = Encoding.Unicode.GetBytes(plaintext ?? "");
             MemoryStream ms         = new MemoryStream();
 
-            CryptoStream encStream  = new CryptoStream(ms, TripleDes.CreateEncryptor(), CryptoStreamMode.Write);
-            encStream.Write(plaintextBytes, 0, plaintextBytes.Length);
-            encStream.FlushFinalBlock();
-            
-            return Convert.ToBase64String(ms.ToArray());
+            using (ICryptoTransform encryptor = TripleDes.CreateEncryptor())
+            using (CryptoStream encStream = new CryptoStream(ms, encryptor, CryptoStreamMode.Write))
+            {
+                encStream.Write(plaintextBytes, 0, plaintextBytes.Length);
+                encStream.FlushFinalBlock();
+
+                return Convert.ToBase64String(ms.ToArray());
+            }
         }
 
         public string DecryptData(string encryptedtext)
@@ -35,11 +38,14 @@ namespace Helpers
             byte[] encryptedBytes   = Convert.FromBase64String(encryptedtext);
             MemoryStream ms         = new MemoryStream();
 
-            CryptoStream decStream  = new CryptoStream(ms, TripleDes.CreateDecryptor(), CryptoStreamMode.Write);
-            decStream.Write(encryptedBytes, 0, encryptedBytes.Length);
-            decStream.FlushFinalBlock();
-            
-            return Encoding.Unicode.GetString(ms.ToArray());
+            using (ICryptoTransform decryptor = TripleDes.CreateDecryptor())
+            using (CryptoStream decStream = new CryptoStream(ms, decryptor, CryptoStreamMode.Write))
+            {
+                decStream.Write(encryptedBytes, 0, encryptedBytes.Length);
+                decStream.FlushFinalBlock();
+
+                return Encoding.Unicode.GetString(ms.ToArray());
+            }
         }
 
         //! If the user enters an inappropriate password when decrypting

@@ -82,9 +82,10 @@ namespace Helpers
                     };
                     selections.Add(selection);
                 }
-                // Because of the left join, a list with no members yields one row whose employee
-                // code is added as it comes from the view.
-                selection.EmployeeCodes.Add(employeeCode);
+                // Because of the left join, a list with no members yields one row with a blank
+                // employee code, which is not a member.
+                if (!string.IsNullOrWhiteSpace(employeeCode))
+                    selection.EmployeeCodes.Add(employeeCode);
             }
             accpac.CloseView(view);
             return selections;

@@ -176,6 +176,13 @@ namespace Main
         {
             try
             {
+                if (IsDirty)
+                {
+                    if (Progress.UIMessage("The screen contains unsaved changes. Are you sure you want to change the settings without saving?",
+                        MessageBoxButtons.YesNo, MessageBoxIcon.Question, trace_type: TraceEventType.Information) == DialogResult.No)
+                        return;
+                }
+
                 EarningsDeductionsForm frm = new EarningsDeductionsForm();
                 frm.Config = AppConfig.Config.Clone(); 
                 frm.EarnDeds = General.earndeds;
@@ -846,6 +853,7 @@ namespace Main
             {
                 AboutBox frm = new AboutBox();
                 frm.ShowDialog(this);
+                frm.Dispose();
             }
             catch (Exception ex)
             {
@@ -979,11 +987,12 @@ namespace Main
                     }
 
                     // Every timecard in memory is saved here, not only the modified or generated
-                    // ones, and the Modified flag is not cleared afterwards.
+                    // ones, and each Modified flag is cleared after its own upsert.
                     foreach (var timecard in Timecards)
                     {
                         Progress.UpdateStatus($"Saving timecard for employee '{timecard.EmployeeNo}'...", true);
                         tc.UpsertTimecard(timecard);
+                        timecard.Modified = false;
                     }
                 }
 
