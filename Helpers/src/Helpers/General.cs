@@ -70,7 +70,7 @@ namespace Helpers
             get
             {
                 if (PayrollInfo == null) return "";
-                return (int)PayrollInfo.PayrollType == 0 ? "UP" : "CP";
+                return PayrollInfo.PayrollType == PayrollTypeEnum.US ? "UP" : "CP";
             }
         }
 
