@@ -13,7 +13,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
-using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
@@ -390,12 +389,9 @@ namespace Main
                         continue;
                     }
 
-                    string FullName = "";
-                    if (employee != null) FullName = employee.FullName;
-
                     Progress.UpdateStatus($"Adding employee {employee.Code} to the data entry screen...");
 
-                    dgv.Rows.Add(employee.Code, FullName, timecard.TimecardNo, timecard.ReuseTimecard, timecard.PeriodEndDate);
+                    dgv.Rows.Add(employee.Code, employee.FullName, timecard.TimecardNo, timecard.ReuseTimecard, timecard.PeriodEndDate);
                     var row = dgv.Rows[dgv.Rows.Count - 1];
 
                     foreach (DataGridViewCell cell in row.Cells)
@@ -429,7 +425,7 @@ namespace Main
                             else
                             {
                                 // Assume that the value for the column is zero
-                                if (EmployeeHasIt) cell.Value = (decimal)0.0;
+                                if (EmployeeHasIt) cell.Value = 0m;
                                 else cell.Value = null;
                             }
                         }
@@ -482,7 +478,7 @@ namespace Main
             if (Employees == null || Employees.Count == 0) return;
             if (Timecards == null || Timecards.Count == 0) return;
 
-            var total = (decimal)0.00;
+            var total = 0m;
 
             foreach (var timecard in Timecards)
             {
@@ -681,8 +677,8 @@ namespace Main
                 // the count is zero and the decimal division throws, which the catch reports.
                 decimal equalAmount = newAmtPctHrs / TimecardCount;
 
-                decimal total_distributed = (decimal)0.0;
-                decimal remainder = (decimal)0.0;
+                decimal total_distributed = 0m;
+                decimal remainder = 0m;
 
                 foreach (var timecard in targetTimecards)
                 {
