@@ -128,7 +128,7 @@ namespace Accpac
         }
         public AccpacView OpenQueryView(string sql)
         {
-            // CS0120 runs the SQL as a browse. InternalSet(256) is kept exactly as shown.
+            // CS0120 runs the SQL as a browse.
             AccpacView view = OpenView("CS0120");
             view.Browse(sql, true);
             view.InternalSet(256);
